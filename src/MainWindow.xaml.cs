@@ -3,7 +3,7 @@ using System.Windows;
 namespace EventSourcesExplorerCommon
 {
     /// <summary>
-    /// The program's main window, opened by App when it starts without arguments.
+    /// The program's main window, which App() opens when the program starts.
     /// </summary>
     public partial class MainWindow : Window
     {
