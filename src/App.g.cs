@@ -154,7 +154,8 @@ namespace EventSourcesExplorer {
                 foreach (string s in Args)
                 {
 
-                    Splitted = spliter.Split(s, 3);
+                    // only a switch (- or / in front) is split, so a value such as C:\file keeps its colon
+                    Splitted = (s.StartsWith("-", StringComparison.Ordinal) || s.StartsWith("/", StringComparison.Ordinal)) ? spliter.Split(s, 3) : new string[] { s };
 
                     switch (Splitted.Length)
                     {
