@@ -36,8 +36,8 @@ namespace EventSourcesExplorer {
             string Namespace = System.IO.Path.GetFileNameWithoutExtension(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
             ResMgr = new System.Resources.ResourceManager(Namespace + ".Resource", this.GetType().Assembly);
 
-            EventSourcesExplorerCommon.MainWindow MainWindow = new EventSourcesExplorerCommon.MainWindow();
-            MainWindow.Show();
+            EventSourcesExplorerCommon.MainWindow mainWindow = new EventSourcesExplorerCommon.MainWindow();
+            mainWindow.Show();
 
         }
         
@@ -72,17 +72,17 @@ namespace EventSourcesExplorer {
 
                 if (Params != null)
                 {
-                    System.Type[] Paras = new System.Type[Params.GetUpperBound(0) + 1];
+                    System.Type[] ParamTypes = new System.Type[Params.GetUpperBound(0) + 1];
 
                     int i = 0;
                     foreach (object param in Params)
                     {
                         if (param != null)
-                            Paras[i] = param.GetType();
+                            ParamTypes[i] = param.GetType();
                         i++;
                     }
 
-                    methodInfo = type.GetMethod(Method, Paras);
+                    methodInfo = type.GetMethod(Method, ParamTypes);
                 }
                 else
                 {
@@ -146,7 +146,7 @@ namespace EventSourcesExplorer {
                 _parameters = new Dictionary<string, string>();
                 _acceptedParams = AcceptedParams;
 
-                System.Text.RegularExpressions.Regex spliter = new System.Text.RegularExpressions.Regex(@"^-|^/|:", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Compiled);
+                System.Text.RegularExpressions.Regex splitter = new System.Text.RegularExpressions.Regex(@"^-|^/|:", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Compiled);
 
                 string[] Splitted;
                 string Param = null;
@@ -155,7 +155,7 @@ namespace EventSourcesExplorer {
                 {
 
                     // only a switch (- or / in front) is split, so a value such as C:\file keeps its colon
-                    Splitted = (s.StartsWith("-", StringComparison.Ordinal) || s.StartsWith("/", StringComparison.Ordinal)) ? spliter.Split(s, 3) : new string[] { s };
+                    Splitted = (s.StartsWith("-", StringComparison.Ordinal) || s.StartsWith("/", StringComparison.Ordinal)) ? splitter.Split(s, 3) : new string[] { s };
 
                     switch (Splitted.Length)
                     {
