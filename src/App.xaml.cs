@@ -91,8 +91,7 @@ namespace EventSourcesExplorer {
 
                 System.Reflection.ConstructorInfo ctor = type.GetConstructor(System.Type.EmptyTypes);
                 object ReflectionObject = ctor.Invoke(null);
-                object InvokeResult = methodInfo.Invoke(ReflectionObject, Params);
-                return InvokeResult;
+                return methodInfo.Invoke(ReflectionObject, Params);
             }
             catch (Exception e)
             {
@@ -198,7 +197,7 @@ namespace EventSourcesExplorer {
             private void AddToParams(string Param, string Value)
             {
                 if (_acceptedParams.Contains(Param) && Param != null && Param.Length > 0 && !_parameters.ContainsKey(Param))
-                    _parameters.Add(Param.ToString(), Value);
+                    _parameters.Add(Param, Value);
             }
 
             public Dictionary<string,string> Parameters
